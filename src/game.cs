@@ -217,8 +217,7 @@ public class game : MonoBehaviour
 				if(ispaused)
 				{
 					ispaused= false;
-					// Time.timeScale is global; leaving a scene while paused keeps it at 0 unless
-					// another script restores it.
+					// Time.timeScale is global, so the paused home button below sets it back too.
 					Time.timeScale=1;
 				}
 				
@@ -230,6 +229,7 @@ public class game : MonoBehaviour
 			
 			if(ispaused){
 				if(GUI.Button (new Rect(originalWidth - 767, originalHeight - 567, 223, 239), "", homebutton)){
+					Time.timeScale=1;
 					Application.LoadLevel(0);}
 				if(GUI.Button (new Rect(originalWidth - 1226, originalHeight - 606, 333, 348), "", moregamesbutton)){
 					Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.moregames");

@@ -62,9 +62,17 @@ public class GameTests
 		Assert.False(level.ispaused);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(2, GUI.drawn.Count);
+	}
+
+	[Fact]
+	public void HomeFromPauseLoadsTheMenuUnfrozen()
+	{
 		Run(1, (40, 100));
 		Run(1, (700, 540));
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
+		Run(50);
+		Assert.Equal(89, level.timeLeft, 0.01);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class GameTests
 		Screen.height = 768;
 		Time.timeScale = 1;
 		Application.url = null;
-		foreach (var key in new[] { "runads", "Restart", "Outoftime" })
+		foreach (var key in new[] { "Restart", "Outoftime" })
 			PlayerPrefs.SetInt(key, 0);
 		level = Level.Build(1);
 	}
@@ -24,6 +24,8 @@ public class GameTests
 		for (; frames > 0; frames--)
 			level = Level.Frame(level);
 	}
+
+	static bool ControlsShown(game shown) => shown.accel.activeSelf || shown.brake.activeSelf || shown.brake2.activeSelf;
 
 	[Fact]
 	public void StartClearsTheEndStatesAndAsksForAds()
@@ -80,12 +82,13 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt("Scorex", 7);
 		PlayerPrefs.SetInt("Scoret", 40);
+		PlayerPrefs.SetInt("runads", 0);
 		level.timeLeft = 0.01f;
 		Run(2);
 		var ended = level;
 		Assert.Equal(0, ended.timeLeft);
 		Assert.True(ended.outOfTime);
-		Assert.False(ended.accel.activeSelf || ended.brake.activeSelf || ended.brake2.activeSelf);
+		Assert.False(ControlsShown(ended));
 		Assert.Equal(1, PlayerPrefs.GetInt("runads"));
 		Assert.Contains("label \"Times Up\" at 435.5,110.5 204x139", GUI.drawn);
 		Assert.Contains("label \"7\" at 711,221 204x139", GUI.drawn);
@@ -103,7 +106,7 @@ public class GameTests
 		PlayerPrefs.SetInt("Outoftime", 1);
 		Run(1);
 		Assert.True(level.gameover);
-		Assert.False(level.accel.activeSelf || level.brake.activeSelf || level.brake2.activeSelf);
+		Assert.False(ControlsShown(level));
 		Assert.Empty(GUI.drawn);
 		Assert.Equal(0, PlayerPrefs.GetInt("Outoftime"));
 	}
@@ -112,11 +115,12 @@ public class GameTests
 	public void LevelCompleteShowsScoresAndPlayAgainDoesNotMarkARestart()
 	{
 		PlayerPrefs.SetInt("Scorex", 3);
+		PlayerPrefs.SetInt("runads", 0);
 		level.levelcomp();
 		Run(51);
 		var done = level;
 		Assert.Equal(90, done.timeLeft);
-		Assert.False(done.accel.activeSelf || done.brake.activeSelf || done.brake2.activeSelf);
+		Assert.False(ControlsShown(done));
 		Assert.Equal(1, PlayerPrefs.GetInt("runads"));
 		Assert.Contains("label \"Great Level Complete\" at 236,110.5 204x139", GUI.drawn);
 		Assert.Contains("label \"3\" at 711,221 204x139", GUI.drawn);

@@ -238,7 +238,7 @@ public class game : MonoBehaviour
 		
 		}
 
-		if(outOfTime == true){
+		if(outOfTime == true || crashed == true){
 			GUI.DrawTexture(new Rect(0,0, originalWidth, originalHeight), bgtexture);
 			GUI.Label(new Rect(originalWidth - 1177, originalHeight - 1315, 408, 278), "Times Up", scorestyle);
 			GUI.Label(new Rect(originalWidth - 1725, originalHeight - 1094, 408, 278), "Current Score :", scorestyle);
@@ -251,7 +251,7 @@ public class game : MonoBehaviour
 			if(GUI.Button (new Rect(originalWidth - 1591, originalHeight - 565, 238, 230), "", playagainbutton))
 			{
 				// The "Restart" flag tells the reloaded scene that this is a replay after running
-				// out of time; the level-complete replay below does not set it.
+				// out of time or a crash; the level-complete replay below does not set it.
 				PlayerPrefs.SetInt("Restart",1);
 				Application.LoadLevel(Application.loadedLevel);
 			}

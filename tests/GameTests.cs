@@ -101,14 +101,16 @@ public class GameTests
 	}
 
 	[Fact]
-	public void CrashSignalEndsTheLevelOnce()
+	public void CrashSignalEndsTheLevelOnTheTimesUpScreen()
 	{
 		PlayerPrefs.SetInt("Outoftime", 1);
 		Run(1);
 		Assert.True(level.gameover);
 		Assert.False(ControlsShown(level));
-		Assert.Empty(GUI.drawn);
 		Assert.Equal(0, PlayerPrefs.GetInt("Outoftime"));
+		Assert.Contains("label \"Times Up\" at 435.5,110.5 204x139", GUI.drawn);
+		Run(1, (280, 540));
+		Assert.Equal(1, PlayerPrefs.GetInt("Restart"));
 	}
 
 	[Fact]

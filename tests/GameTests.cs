@@ -4,7 +4,7 @@ using Xunit;
 
 public class GameTests
 {
-	const string Pause = "button pausebutton at -1.5,3.5 82.5x102", Home = "button homebutton at 640.5,484.5 111.5x119.5";
+	const string Pause = "button pausebutton at -1.5,3.5 82.5x102", Home = "button homebutton at 640.5,484.5 111.5x119.5", TimesUp = "label \"Times Up\" at 435.5,110.5 204x139";
 	game level;
 
 	public GameTests()
@@ -90,7 +90,7 @@ public class GameTests
 		Assert.True(ended.outOfTime);
 		Assert.False(ControlsShown(ended));
 		Assert.Equal(1, PlayerPrefs.GetInt("runads"));
-		Assert.Contains("label \"Times Up\" at 435.5,110.5 204x139", GUI.drawn);
+		Assert.Contains(TimesUp, GUI.drawn);
 		Assert.Contains("label \"7\" at 711,221 204x139", GUI.drawn);
 		Assert.Contains("label \"40\" at 711,330.5 204x139", GUI.drawn);
 		Assert.Contains(Home, GUI.drawn);
@@ -108,7 +108,7 @@ public class GameTests
 		Assert.True(level.gameover);
 		Assert.False(ControlsShown(level));
 		Assert.Equal(0, PlayerPrefs.GetInt("Outoftime"));
-		Assert.Contains("label \"Times Up\" at 435.5,110.5 204x139", GUI.drawn);
+		Assert.Contains(TimesUp, GUI.drawn);
 		Run(1, (280, 540));
 		Assert.Equal(1, PlayerPrefs.GetInt("Restart"));
 	}

@@ -204,14 +204,13 @@ public class game : MonoBehaviour
 		GUI.matrix= Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		
 
-		string timeazdaa=FormatTime();
 		GUI.depth = -1;
 			
 		// The clock and pause button are hidden once either end screen is up, so pause cannot be
 		// toggled over them.
 		if(gameover==false && levelcomplete==false)
 		{	
-			GUI.Label(new Rect(1816, 15, 100, 100), timeazdaa, timestyle);
+			GUI.Label(new Rect(1816, 15, 100, 100), FormatTime(), timestyle);
 			if(GUI.Button (new Rect(-3, 7, 165, 204), "", pausebutton))
 			{
 				if(ispaused)

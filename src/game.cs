@@ -90,7 +90,7 @@ public class game : MonoBehaviour
 				{
 					// Scaled by Time.deltaTime, so setting Time.timeScale to 0 on pause would also
 					// stop the countdown even without the ispaused check.
-					timeLeft -= 1 * Time.deltaTime;
+					timeLeft -= Time.deltaTime;
 					
 				}
 				else
@@ -108,7 +108,7 @@ public class game : MonoBehaviour
 			{
 				if(timer < timerDelay)
 				{
-					timer+= 1*Time.deltaTime;
+					timer+= Time.deltaTime;
 				}
 				else
 				{

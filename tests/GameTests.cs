@@ -1,4 +1,4 @@
-// One test a job, through the example's level and frames on a 1024x768 screen; the engine's state is static, so one class runs them in turn.
+// One test for each thing the screen does, through the example's level and frames on a 1024x768 screen; the engine's state is static, so one class runs them in turn.
 using UnityEngine;
 using Xunit;
 
